@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class Drop : MonoBehaviour
+{
+	void Start ()
+	{
+		this.timer = this.cycle;
+	}
+	
+	void Update ()
+	{
+		timer += Time.deltaTime;
+		if (timer >= this.cycle) {
+			bool enemyManagerTest = false;
+			for (int i = 0; i < transform.childCount; i++) {
+				if (!transform.GetChild (i).transform.gameObject.activeSelf) {
+					enemyManagerTest = true;
+					transform.GetChild (i).transform.position = transform.position;
+					transform.GetChild (i).transform.gameObject.SetActive (true);
+					break;
+				}
+			}
+			if (!enemyManagerTest) {
+				GameObject go = Instantiate (obstacle, transform.position, Quaternion.identity) as GameObject;
+				go.transform.parent = transform;
+				go.transform.name = go.transform.name.Replace ("(Clone)", "");
+			}
+
+			timer = 0.0f;
+		}
+	}
+
+	public GameObject obstacle;
+	private float timer;
+	public float cycle;
+}
