@@ -17,6 +17,7 @@ public class Clear_Star : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		for(int i=0;i<stars.Length;i++) stars [i].SetActive (false);
 		if(UIManager.GetComponent<UIManager> ().buttons.transform.GetChild (4).
 			transform.GetChild (1).transform.gameObject.GetComponent<DrawingButtonCover> ().drawingGauge /
 			UIManager.GetComponent<UIManager> ().buttons.transform.GetChild (4).transform.GetChild (1).transform.gameObject.GetComponent<DrawingButtonCover> ().totaldrawingGauge >= 0.6f){
