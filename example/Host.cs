@@ -69,7 +69,7 @@ public static class Host
                 break;
             case "show":
                 if (words.Length == 1) ShowAll();
-                else Show(words[1]);
+                else Show(string.Join(" ", words.Skip(1)));
                 break;
             default:
                 throw new ArgumentException();

@@ -80,7 +80,7 @@ public static class Scenes
         draw.enabled = false;
         draw.pointObject = Engine.Prefab(Make("Point"));
         draw.materials = new[] { new Material { name = "Line" }, new Material { name = "Drawing" }, new Material { name = "Failed" } };
-        draw.lineWidth = 0.4f;
+        draw.lineWidth = 0.8f;
 
         GameObject canvas = view.Canvas = Make("Canvas");
         UIManager ui = Add<UIManager>(Make("UIManager", canvas));
@@ -264,7 +264,7 @@ public static class Scenes
         manager.hp = hp;
         manager.isPatrol = patrol;
         manager.moveSpeed = 1.5f;
-        manager.patrolDistance = 3;
+        manager.patrolDistance = 5;
         manager.patrolRelax = 1;
         Add<Rigidbody2D>(monster).mass = 0.5f;
         Add<Animator>(monster);
