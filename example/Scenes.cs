@@ -156,7 +156,7 @@ public static class Scenes
             Ground(stage, 2.5f, 16);
             Ground(stage, 19, 40);
             Ground(stage, 11, 13, -1.85f, -2.2f).name = "Step";
-            Ground(stage, 14.5f, 15.5f, 2, -2.2f).name = "Wall";
+            Ground(stage, 14.5f, 15.5f, 1.2f, -2.2f).name = "Wall";
             Box(Make("Deathline", stage, 13, -9, "Deathline"), 54, 1, 0);
             Monster(stage, 9, 1, true);
             GameObject stone = Engine.Prefab(Make("Stone", null, 0, 0, "Rock"));
@@ -209,7 +209,7 @@ public static class Scenes
         Trigger<ViewChange>(stage, "ViewChange", 8, 0, 1, 6);
 
         GameObject boss = Make("Boss", stage, 25.2f, -2.2f);
-        boss.transform.localScale = new Vector3(8, 8, 1);
+        boss.transform.localScale = new Vector3(4, 4, 1);
         BossManager manager = Add<BossManager>(boss);
         manager.defaultScale = boss.transform.localScale;
         manager.patternRelax = 1;
@@ -219,11 +219,11 @@ public static class Scenes
         Rigidbody2D body = Add<Rigidbody2D>(boss);
         body.mass = 10;
         body.gravityScale = 1.5f;
-        Box(boss, 1, 1.5f, 0.76f);
+        Box(boss, 1, 2.5f, 1.26f);
 
         manager.rock = Engine.Prefab(Make("BossRock"));
         Add<BossRock>(manager.rock).particles = new[] { shard };
-        Add<Rigidbody2D>(manager.rock).mass = 4;
+        Add<Rigidbody2D>(manager.rock).mass = 2;
         manager.rock.GetComponent<Rigidbody2D>().gravityScale = 0;
         Box(manager.rock, 0.5f, 0.5f, 0);
 

@@ -13,7 +13,7 @@ namespace UnityEngine
         public static Dictionary<string, System.Action> scenes = new Dictionary<string, System.Action>();
         public static string scene;
         public static bool quit;
-        public static int frame;
+        internal static int frame;
         internal static float time;
         internal static string load;
         internal static List<(MonoBehaviour owner, IEnumerator routine, int frame)> coroutines = new List<(MonoBehaviour, IEnumerator, int)>();
