@@ -32,7 +32,6 @@ namespace UnityEngine
             EventSystem.current.pointer = null;
             coroutines.Clear();
             destroys.Clear();
-            Physics2D.Forget();
             scene = load = null;
             quit = false;
             frame = 0;
@@ -42,7 +41,6 @@ namespace UnityEngine
         public static void Load(string name)
         {
             foreach (GameObject o in GameObject.all.Where(o => !o.transform.parent && !o.kept).ToList()) Kill(o);
-            Physics2D.Forget();
             scene = name;
             scenes[name]();
         }
@@ -58,7 +56,7 @@ namespace UnityEngine
         {
             Time.deltaTime = Time.timeScale / 60f;
             time += Time.deltaTime;
-            List<MonoBehaviour> behaviours = Live<MonoBehaviour>().ToList();
+            IEnumerable<MonoBehaviour> behaviours = Live<MonoBehaviour>();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
             {
                 if (Runs(b))
@@ -139,6 +137,7 @@ namespace UnityEngine
             }
             foreach (Transform child in from.children.ToList()) Copy(child.gameObject, to, map);
             if (parent) return copy;
+            Object Map(Object o) => o is object && map.TryGetValue(o, out Object mapped) ? mapped : o;
             foreach (Component k in map.Values.OfType<Component>().Where(k => !(k is Transform)))
             {
                 for (Type t = k.GetType(); t != typeof(Component); t = t.BaseType)
@@ -146,14 +145,11 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         object value = f.GetValue(k);
-                        if (value is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(k, mapped);
+                        if (value is Object o) f.SetValue(k, Map(o));
                         if (value is Object[] list)
                         {
                             Object[] copied = (Object[])list.Clone();
-                            for (int i = 0; i < list.Length; i++)
-                            {
-                                if (list[i] is Object item && map.TryGetValue(item, out Object to2)) copied[i] = to2;
-                            }
+                            for (int i = 0; i < list.Length; i++) copied[i] = Map(list[i]);
                             f.SetValue(k, copied);
                         }
                     }

@@ -183,8 +183,6 @@ namespace UnityEngine
             return Engine.Live<Collider2D>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
         }
 
-        internal static void Forget() => touching.Clear();
-
         internal static void Step(float dt)
         {
             foreach (Rigidbody2D b in Engine.Live<Rigidbody2D>())
@@ -206,7 +204,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if ((a.body || b.body) && a.body != b.body && !Ignored(a, b) && Gap(a, b).x <= Collider2D.Touch && Gap(a, b).y <= Collider2D.Touch)
+                    Vector2 gap = Gap(a, b);
+                    if (gap.x <= Collider2D.Touch && gap.y <= Collider2D.Touch && (a.body || b.body) && a.body != b.body && !Ignored(a, b))
                     {
                         now.Add((a, b));
                     }
