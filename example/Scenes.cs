@@ -7,6 +7,7 @@ public static class Scenes
     public static void Register()
     {
         Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Fist"), LayerMask.NameToLayer("Object"));
+        Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("DeadMonster"), LayerMask.NameToLayer("Player"));
         Add("StartScene", Title);
         Add("FlashBackScene", FlashBack);
         Add("StageScene", StageSelect);
@@ -154,7 +155,7 @@ public static class Scenes
         {
             Ground(stage, -14, 0);
             Ground(stage, 2.5f, 16);
-            Ground(stage, 19, 40);
+            Ground(stage, 18.5f, 40);
             Ground(stage, 11, 13, -1.85f, -2.2f).name = "Step";
             Ground(stage, 14.5f, 15.5f, 1.2f, -2.2f).name = "Wall";
             Box(Make("Deathline", stage, 13, -9, "Deathline"), 54, 1, 0);
@@ -163,7 +164,7 @@ public static class Scenes
             Add<Deathline>(stone);
             Add<Rigidbody2D>(stone);
             Box(stone, 0.6f, 0.6f, 0);
-            Drop drop = Add<Drop>(Make("Drop", stage, 17.5f, 6));
+            Drop drop = Add<Drop>(Make("Drop", stage, 17.25f, 6));
             drop.obstacle = stone;
             drop.cycle = 1;
         }
