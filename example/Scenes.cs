@@ -97,7 +97,7 @@ public static class Scenes
         Button<DrawingButtonCover>("Cover", group);
         DrawingButton drawing = Button<DrawingButton>("DrawingButton", group);
 
-        GameObject fade = Hide(Make("FadeOut"));
+        GameObject fade = FadeOut(canvas);
         StopButton stop = Button<StopButton>("StopButton", canvas);
         stop.buttons = buttons;
         ui.stopButton = stop.gameObject;
@@ -121,8 +121,6 @@ public static class Scenes
         Button<Clear_Exit>("Clear_Exit", ui.LastUI).fadeOut = fade;
         ui.tutorialUI = drawing.tutorialUI = Make("TutorialUI", canvas);
         Add<Image>(ui.tutorialUI);
-        fade.transform.parent = canvas.transform;
-        Add<Image>(fade).color = new Color(0, 0, 0, 0);
 
         GameObject shard = Engine.Prefab(Make("Shard"));
         Add<ParticleSystem>(shard);
