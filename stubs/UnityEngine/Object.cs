@@ -38,7 +38,6 @@ namespace UnityEngine
         {
             GameObject copy = Instantiate(original, position, rotation);
             copy.transform.parent = parent;
-            copy.transform.position = position;
             return copy;
         }
     }
