@@ -26,9 +26,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             Random.generator = new System.Random(0);
             Time.timeScale = 1;
-            Input.mouseDown = Input.mouseUp = false;
-            Input.keysDown.Clear();
-            Input.keysUp.Clear();
+            Input.Release();
             EventSystem.current.pointer = null;
             coroutines.Clear();
             destroys.Clear();
@@ -85,9 +83,7 @@ namespace UnityEngine
                 load = null;
                 Load(name);
             }
-            Input.mouseDown = Input.mouseUp = false;
-            Input.keysDown.Clear();
-            Input.keysUp.Clear();
+            Input.Release();
             frame++;
         }
 

@@ -23,6 +23,13 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
+
+        internal static void Release()
+        {
+            mouseDown = mouseUp = false;
+            keysDown.Clear();
+            keysUp.Clear();
+        }
     }
 
     public static class PlayerPrefs
