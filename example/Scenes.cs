@@ -201,7 +201,7 @@ public static class Scenes
     {
         Ground(stage, -14, 40);
         HiddenGround hidden = Add<HiddenGround>(Make("HiddenGround", stage));
-        hidden.children = new[] { Ground(stage, 4, 5, 4, -2.2f) };
+        hidden.children = new[] { Ground(stage, 5, 15, 0.9f, 0.4f) };
         hidden.children[0].transform.parent = hidden.transform;
         Add<SpriteRenderer>(hidden.children[0]).enabled = false;
         hidden.children[0].GetComponent<BoxCollider2D>().enabled = false;

@@ -4,6 +4,16 @@ using Xunit;
 
 public class BossTests : Play
 {
+    string held;
+
+    void Hold(string button)
+    {
+        if (button == held) return;
+        if (held != null) Run($"ui {held} MouseUp");
+        if (button != null) Run($"ui {button} MouseDown");
+        held = button;
+    }
+
     [Fact]
     public void BossAreaShowsTheBossWhichAttacksUntilWeakDiesToOneAttackAndOpensTheWayToTheLastClear()
     {
@@ -22,39 +32,51 @@ public class BossTests : Play
         Assert.True(Shown("Canvas"));
         Assert.True(Get<HiddenGround>("HiddenGround").children.All(c => c.GetComponent<BoxCollider2D>().enabled));
 
-        int jumps = 0, fists = 0, rocks = 0;
-        void Pinned(System.Func<bool> done)
+        int jumps = 0, fists = 0, rocks = 0, breaths = 0;
+        float lockOn = 0;
+        GameObject shield = null;
+        bool broken = false;
+        BossManager.PatternState last = boss.PS;
+        SpriteRenderer weak = boss.criticalHit.GetComponent<SpriteRenderer>();
+        while (!weak.enabled)
         {
-            while (!done())
+            float x = player.position.x;
+            bool fist = Engine.Live<BossFist>().Any(f => f.GetComponent<SpriteRenderer>().enabled && Mathf.Abs(f.transform.position.x - x) < 1.2f);
+            Hold(fist ? held ?? (x < 10 ? "RightmoveButton" : "LeftmoveButton") : null);
+            fists += Engine.Live<BossFist>().Count(f => f.transform.position.x == x);
+            int flying = Engine.Live<BossRock>().Count();
+            rocks += flying;
+            if (boss.PS != last && boss.PS == BossManager.PatternState.Jump) lockOn = x;
+            if (boss.PS != last && last == BossManager.PatternState.Jump) jumps += boss.transform.position.x == lockOn ? 1 : 0;
+            if (boss.PS != last && boss.PS == BossManager.PatternState.Breath && ++breaths == 10 && !fist)
             {
-                bool jumping = boss.PS == BossManager.PatternState.Jump;
-                fists += Engine.Live<BossFist>().Count(f => f.transform.position.x == player.position.x);
-                rocks += Engine.Live<BossRock>().Count();
-                player.position = new Vector3(20, -10, 0);
-                player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-                Run("frames 1");
-                jumps += jumping && boss.PS != BossManager.PatternState.Jump && boss.transform.position.x == 20 ? 1 : 0;
+                float bossX = boss.transform.position.x, side = x <= bossX ? -1 : 1;
+                Run("ui DrawingButton Click", "frames 1");
+                Draw(bossX + side * 0.6f, 2.4f, bossX + side * 2.6f, 2.4f, bossX + side * 4.6f, 2.4f);
+                Run("ui DrawingButton Click");
+                shield = Tagged("Line").Single();
             }
+            last = boss.PS;
+            Run("frames 1");
+            if (shield is object && !shield)
+            {
+                broken = Engine.Live<BossRock>().Count() < flying;
+                shield = null;
+            }
+            Assert.Equal(1, Player.hp);
         }
-        Pinned(() => boss.PS == BossManager.PatternState.Breath);
-        player.position = new Vector3(7, -2.2f, 0);
-        Run("frames 20", "ui DrawingButton Click", "frames 1");
-        Draw(9.5f, 3, 9.5f, 1, 9.5f, -1, 11.5f, -1, 13.5f, -1, 15.5f, -1, 17.5f, -1);
-        Run("ui DrawingButton Click");
-        Until(() => Engine.Live<BossRock>().Any(), 300);
-        Until(() => !Engine.Live<BossRock>().Any(), 60);
-        Assert.Empty(Tagged("Line"));
-        Assert.Equal(1, Player.hp);
-        int weak = 0;
-        Pinned(() => (weak += boss.criticalHit.GetComponent<SpriteRenderer>().enabled ? 1 : 0) > 180);
-        Assert.True(boss.criticalHit.GetComponent<SpriteRenderer>().enabled);
         Assert.Equal(10 * System.Math.Pow(0.94, 39), boss.GetComponent<Rigidbody2D>().mass, 3);
         Assert.Equal(boss.defaultScale.x * System.Math.Pow(0.94, 38), boss.transform.localScale.x, 3);
         Assert.True(jumps > 0 && fists > 0 && rocks > 0);
-        Assert.Equal(1, Player.hp);
+        Assert.True(broken);
 
-        player.position = boss.transform.position + new Vector3(-1.1f, 0, 0);
-        Run("frames 1", "ui AttackButton Click", "frames 1");
+        Hold("RightmoveButton");
+        Until(() => player.position.x > 15.6f, 300);
+        Run("key down Space", "frames 20");
+        Hold("LeftmoveButton");
+        Until(() => player.position.x < boss.transform.position.x + 1.2f, 600);
+        Hold(null);
+        Run("key up Space", "ui AttackButton Click", "frames 1");
         Assert.Equal(0, boss.hp);
         Assert.Equal(CameraMove.ViewState.BossClearview, view.VS);
         Until(() => view.bossCleared, 2000);
@@ -62,7 +84,7 @@ public class BossTests : Play
         Run("frames 1");
         Assert.Equal("normalBGM", music.clip.name);
 
-        Run("ui RightmoveButton MouseDown");
+        Hold("RightmoveButton");
         Until(() => Shown("LastUI"), 1200);
         Assert.False(Shown("Buttons") || Shown("StopButton"));
     }

@@ -16,7 +16,7 @@ public class Play
         int frames = 0;
         while (!done() && frames < most)
         {
-            Engine.Frame();
+            Run("frames 1");
             frames++;
         }
         Assert.True(done(), $"not reached in {most} frames");
