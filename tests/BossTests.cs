@@ -46,9 +46,10 @@ public class BossTests : Play
             fists += Engine.Live<BossFist>().Count(f => f.transform.position.x == x);
             int flying = Engine.Live<BossRock>().Count();
             rocks += flying;
-            if (boss.PS != last && boss.PS == BossManager.PatternState.Jump) lockOn = x;
-            if (boss.PS != last && last == BossManager.PatternState.Jump) jumps += boss.transform.position.x == lockOn ? 1 : 0;
-            if (boss.PS != last && boss.PS == BossManager.PatternState.Breath && ++breaths == 10 && !fist)
+            bool changed = boss.PS != last;
+            if (changed && boss.PS == BossManager.PatternState.Jump) lockOn = x;
+            if (changed && last == BossManager.PatternState.Jump) jumps += boss.transform.position.x == lockOn ? 1 : 0;
+            if (changed && boss.PS == BossManager.PatternState.Breath && ++breaths == 10 && !fist)
             {
                 float bossX = boss.transform.position.x, side = x <= bossX ? -1 : 1;
                 Run("ui DrawingButton Click", "frames 1");
