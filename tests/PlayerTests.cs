@@ -30,22 +30,28 @@ public class PlayerTests : Play
     {
         Enter(0);
         Transform player = At("Player");
-        float ground = player.position.y, top = ground;
-        Run("ui JumpButton MouseDown", "frames 3", "ui JumpButton MouseUp");
-        Until(() => (top = System.Math.Max(top, player.position.y)) > player.position.y + 0.5f, 120);
+        float ground = player.position.y;
+        float Rise(params string[] press)
+        {
+            float top = ground;
+            Run(press);
+            Until(() => (top = System.Math.Max(top, player.position.y)) > player.position.y + 0.5f, 120);
+            return top - ground;
+        }
+        float shortJump = Rise("ui JumpButton MouseDown", "frames 3", "ui JumpButton MouseUp");
         float velocity = player.GetComponent<Rigidbody2D>().velocity.y;
         Run("ui JumpButton MouseDown", "frames 1", "ui JumpButton MouseUp");
         Assert.True(player.GetComponent<Rigidbody2D>().velocity.y < velocity);
         Until(() => player.position.y < ground + 0.001f, 120);
         Assert.False(Player.isJump);
-        float shortJump = top - ground;
 
-        top = ground;
-        Run("key down Space", "frames 50", "key up Space");
-        Until(() => (top = System.Math.Max(top, player.position.y)) > player.position.y + 0.5f, 120);
+        float heldJump = Rise("key down Space", "frames 50", "key up Space");
         Until(() => player.position.y < ground + 0.001f, 200);
-        Assert.True(top - ground > shortJump + 1, $"{top - ground} after {shortJump}");
+        Assert.True(heldJump > shortJump + 1, $"{heldJump} after {shortJump}");
         Assert.Equal(1, Player.hp);
+
+        Engine.frameRate = 30;
+        Assert.InRange(Rise("key down Space", "frames 25", "key up Space"), heldJump - 0.1f, heldJump + 0.1f);
     }
 
     [Fact]
@@ -66,8 +72,12 @@ public class PlayerTests : Play
         Assert.Equal(MonsterManager.AnimationState.Dead, left.AS);
         Assert.Equal(LayerMask.NameToLayer("DeadMonster"), left.gameObject.layer);
         Run("frames 80");
-        Assert.InRange(left.GetComponent<SpriteRenderer>().color.a, 0.01f, 0.99f);
-        Until(() => left == null, 100);
+        SpriteRenderer sprite = left.GetComponent<SpriteRenderer>();
+        float alpha = sprite.color.a;
+        Assert.InRange(alpha, 0.01f, 0.99f);
+        Run("frames 1");
+        Assert.Equal(alpha - 0.002f, sprite.color.a, 4);
+        Until(() => left == null, 500);
         Assert.Equal(1, right.hp);
     }
 

@@ -25,6 +25,7 @@ public class MonsterManager : MonoBehaviour
     public float patrolRelax;
     public float patrolTimer;
     private float deadTimer;
+    private bool isFade;
     public int patrolDirection;
     public bool IsJump;
     public Vector2 boxSize;
@@ -38,6 +39,7 @@ public class MonsterManager : MonoBehaviour
     {
         patrolTimer = 0.0f;
         deadTimer = 0.0f;
+        isFade = false;
         patrolDirection = 0;
         transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
         if (isPatrol)
@@ -62,8 +64,9 @@ public class MonsterManager : MonoBehaviour
             AS = AnimationState.Dead;
             transform.gameObject.layer = LayerMask.NameToLayer("DeadMonster");
             deadTimer += Time.deltaTime;
-            if (deadTimer >= GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length)
+            if (!isFade && deadTimer >= GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length)
             {
+                isFade = true;
                 StartCoroutine(FadeOut(GetComponent<SpriteRenderer>()));
             }
         }

@@ -13,6 +13,7 @@ namespace UnityEngine
         public static Dictionary<string, System.Action> scenes = new Dictionary<string, System.Action>();
         public static string scene;
         public static bool quit;
+        public static float frameRate = 60;
         internal static int frame;
         internal static float time;
         internal static string load;
@@ -26,6 +27,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             Random.generator = new System.Random(0);
             Time.timeScale = 1;
+            frameRate = 60;
             Input.Release();
             EventSystem.current.pointer = null;
             coroutines.Clear();
@@ -52,7 +54,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            Time.deltaTime = Time.timeScale / 60f;
+            Time.deltaTime = Time.timeScale / frameRate;
             time += Time.deltaTime;
             IEnumerable<MonoBehaviour> behaviours = Live<MonoBehaviour>();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))

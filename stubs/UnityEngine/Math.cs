@@ -133,6 +133,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static float Atan(float f) => (float)Math.Atan(f);
+        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     }
 
     public static class Random

@@ -27,9 +27,9 @@ public class JumpButton : MonoBehaviour
 		if (Input.GetKeyUp (KeyCode.Space)) {
 			MouseUp ();
 		}
-		if (pushed && power <= maxPower) {
+		if (pushed && power <= maxPower && player.GetComponent<Rigidbody2D> ().velocity.y > 0) {
 			power += Time.deltaTime * (maxPower - minPower);
-			player.GetComponent<Rigidbody2D> ().velocity = new Vector3 (player.GetComponent<Rigidbody2D> ().velocity.x, player.GetComponent<Rigidbody2D> ().velocity.y * 1.02f, 0);
+			player.GetComponent<Rigidbody2D> ().velocity = new Vector3 (player.GetComponent<Rigidbody2D> ().velocity.x, player.GetComponent<Rigidbody2D> ().velocity.y * Mathf.Pow (1.02f, Time.deltaTime * 60), 0);
 
 		}
 	}
