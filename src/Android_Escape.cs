@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class Android_Escape : MonoBehaviour {
     private bool m_IsFirstTouch;
     private float m_Time;
-    private static readonly float TOUCH_TURM = 0.5f;
+    private static readonly float TOUCH_TERM = 0.5f;
     private static Android_Escape instance;
 
     void Start(){
@@ -38,7 +38,7 @@ public class Android_Escape : MonoBehaviour {
     private IEnumerator TouchCoroutine() {
         m_IsFirstTouch = true;
         m_Time = 0f;
-        while (m_Time < TOUCH_TURM) {
+        while (m_Time < TOUCH_TERM) {
             m_Time += Time.deltaTime;
             yield return null;
         }

@@ -107,7 +107,7 @@ public class DrawLine : MonoBehaviour
                 instdrawingPoint.transform.parent = GameObject.Find(lineIndex.ToString()).transform;
                 instdrawingPoint.transform.name = "Point " + pointList.Count.ToString();
                 instdrawingPoint.AddComponent<PointManager>();
-                instdrawingPoint.GetComponent<PointManager>().SetColiider(pointStartpos, pointEndpos);
+                instdrawingPoint.GetComponent<PointManager>().SetCollider(pointStartpos, pointEndpos);
                 instdrawingPoint.GetComponent<BoxCollider2D>().isTrigger = true;
                 lineLength += instdrawingPoint.GetComponent<BoxCollider2D>().size.x;
                 instdrawingPoint.GetComponent<PointManager>().lineMaterial = materials[0];

@@ -24,17 +24,17 @@ public class PointManager : MonoBehaviour
         }
     }
 
-    public void SetColiider(Vector2 startPos, Vector2 endPos){
+    public void SetCollider(Vector2 startPos, Vector2 endPos){
         gameObject.AddComponent<BoxCollider2D>();
         float x = Vector3.Distance(startPos, endPos);
         width = GameObject.Find("DrawingManager").GetComponent<DrawLine>().lineWidth;
         gameObject.GetComponent<BoxCollider2D>().size = new Vector3(x, width , 1);
-        float slobe = Mathf.Abs(startPos.y - endPos.y) / Mathf.Abs(startPos.x - endPos.x);
+        float slope = Mathf.Abs(startPos.y - endPos.y) / Mathf.Abs(startPos.x - endPos.x);
         if(startPos.y < endPos.y && startPos.x > endPos.x || endPos.y < startPos.y && endPos.x > startPos.x){
-            slobe *= -1;
+            slope *= -1;
         }
-        slobe = 57.29578f * Mathf.Atan(slobe);
-        gameObject.transform.Rotate(0, 0, slobe);
+        slope = 57.29578f * Mathf.Atan(slope);
+        gameObject.transform.Rotate(0, 0, slope);
         cost = GetComponent<BoxCollider2D>().size.x;
         transform.parent.GetComponent<LineManager>().cost += cost;
     }

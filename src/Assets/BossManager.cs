@@ -37,7 +37,7 @@ public class BossManager : MonoBehaviour
     private Vector3 fistLockOn;
     private float fistTimer;
     private int fistCount;
-    private float fistLelax;
+    private float fistRelax;
     public int balance;
     public int r;
     public int balancR;
@@ -64,7 +64,7 @@ public class BossManager : MonoBehaviour
         PS = PatternState.Idle;
         fistTimer = 1.0f;
         fistCount = 0;
-        fistLelax = 5.0f;
+        fistRelax = 5.0f;
         balance = 0;
         balancR = 2;
         transform.position = new Vector3(25.2f, -2.2f, 0);
@@ -206,8 +206,8 @@ public class BossManager : MonoBehaviour
                     Jump();
                 }
             }
-            fistLelax += Time.deltaTime;
-            if (fistLelax >= 10f)
+            fistRelax += Time.deltaTime;
+            if (fistRelax >= 10f)
             {
                 fistTimer += Time.deltaTime;
                 if (fistTimer >= 1.5f)
@@ -216,7 +216,7 @@ public class BossManager : MonoBehaviour
                     fistTimer = 0f;
                     if (fistCount >= Random.Range(3, 4))
                     {
-                        fistLelax = 0f;
+                        fistRelax = 0f;
                         fistCount = 0;
                         fistTimer = 1.0f;
                     }
@@ -237,16 +237,16 @@ public class BossManager : MonoBehaviour
     private void Breath()
     {
         GetComponent<AudioSource>().PlayOneShot(breathEffectSound);
-        Vector3 shootPositiin;
+        Vector3 shootPosition;
         if (transform.position.x - player.transform.position.x >= 0)
         {
-            shootPositiin = new Vector3(transform.position.x - GetComponent<BoxCollider2D>().size.x * 1.5f * 0.75f * transform.localScale.x, transform.position.y + GetComponent<BoxCollider2D>().size.y * 0.75f * transform.localScale.y, transform.position.z);
+            shootPosition = new Vector3(transform.position.x - GetComponent<BoxCollider2D>().size.x * 1.5f * 0.75f * transform.localScale.x, transform.position.y + GetComponent<BoxCollider2D>().size.y * 0.75f * transform.localScale.y, transform.position.z);
         }
         else
         {
-            shootPositiin = new Vector3(transform.position.x + GetComponent<BoxCollider2D>().size.x * 1.5f * 0.75f * transform.localScale.x, transform.position.y + GetComponent<BoxCollider2D>().size.y * 0.75f * transform.localScale.y, transform.position.z);
+            shootPosition = new Vector3(transform.position.x + GetComponent<BoxCollider2D>().size.x * 1.5f * 0.75f * transform.localScale.x, transform.position.y + GetComponent<BoxCollider2D>().size.y * 0.75f * transform.localScale.y, transform.position.z);
         }
-        GameObject shootRock = Instantiate(rock, shootPositiin, Quaternion.identity) as GameObject;
+        GameObject shootRock = Instantiate(rock, shootPosition, Quaternion.identity) as GameObject;
         shootRock.transform.parent = transform.parent;
         shootRock.GetComponent<Rigidbody2D>().AddForce((new Vector3(player.transform.position.x, ((player.transform.position.y + player.GetComponent<BoxCollider2D>().size.y * player.transform.localScale.y / 2) + (player.GetComponent<BoxCollider2D>().offset.y * player.transform.localScale.y / 2)), player.transform.position.z) - shootRock.transform.position).normalized * 50.0f * nowScale.x, ForceMode2D.Impulse);
         shootRock.transform.localScale = new Vector3(nowScale.x * 0.5f, nowScale.y * 0.5f, transform.localScale.z);

@@ -11,16 +11,16 @@ public class Drop : MonoBehaviour
 	{
 		timer += Time.deltaTime;
 		if (timer >= this.cycle) {
-			bool enemyManagerTest = false;
+			bool reused = false;
 			for (int i = 0; i < transform.childCount; i++) {
 				if (!transform.GetChild (i).transform.gameObject.activeSelf) {
-					enemyManagerTest = true;
+					reused = true;
 					transform.GetChild (i).transform.position = transform.position;
 					transform.GetChild (i).transform.gameObject.SetActive (true);
 					break;
 				}
 			}
-			if (!enemyManagerTest) {
+			if (!reused) {
 				GameObject go = Instantiate (obstacle, transform.position, Quaternion.identity) as GameObject;
 				go.transform.parent = transform;
 				go.transform.name = go.transform.name.Replace ("(Clone)", "");
