@@ -33,7 +33,7 @@ public class PointManager : MonoBehaviour
         if(startPos.y < endPos.y && startPos.x > endPos.x || endPos.y < startPos.y && endPos.x > startPos.x){
             slope *= -1;
         }
-        slope = 57.29578f * Mathf.Atan(slope);
+        slope = Mathf.Rad2Deg * Mathf.Atan(slope);
         gameObject.transform.Rotate(0, 0, slope);
         cost = GetComponent<BoxCollider2D>().size.x;
         transform.parent.GetComponent<LineManager>().cost += cost;

@@ -131,6 +131,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Rad2Deg = 57.29578f;
+
         public static float Abs(float f) => Math.Abs(f);
         public static float Atan(float f) => (float)Math.Atan(f);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
