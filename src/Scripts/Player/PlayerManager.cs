@@ -40,7 +40,7 @@ public class PlayerManager : MonoBehaviour
 		
 		if (!isAttack) {
 			if (isJump) {
-				GetComponent<PlayerManager> ().SetAS (2);
+				SetAS (2);
 			}
 			if (GetComponent<Rigidbody2D> ().velocity.y < -2) {
 				SetAS (3);
@@ -125,25 +125,25 @@ public class PlayerManager : MonoBehaviour
 	{
 		switch (AS) {
 		case AnimationState.Idle:
-			GetComponent<Animator> ().SetInteger ("AnimationState", 0);
+			GetComponent<Animator> ().SetInteger ("AnimationState", (int)AnimationState.Idle);
 			break;
 		case AnimationState.Move:
-			GetComponent<Animator> ().SetInteger ("AnimationState", 1);
+			GetComponent<Animator> ().SetInteger ("AnimationState", (int)AnimationState.Move);
 			break;
 		case AnimationState.JumpUp:
-			GetComponent<Animator> ().SetInteger ("AnimationState", 2);
+			GetComponent<Animator> ().SetInteger ("AnimationState", (int)AnimationState.JumpUp);
 			break;
 		case AnimationState.JumpDown:
-			GetComponent<Animator> ().SetInteger ("AnimationState", 3);
+			GetComponent<Animator> ().SetInteger ("AnimationState", (int)AnimationState.JumpDown);
 			break;
 		case AnimationState.Attack:
-			GetComponent<Animator> ().SetInteger ("AnimationState", 4);
+			GetComponent<Animator> ().SetInteger ("AnimationState", (int)AnimationState.Attack);
 			break;
 		case AnimationState.Attacked:
-			GetComponent<Animator> ().SetInteger ("AnimationState", 5);
+			GetComponent<Animator> ().SetInteger ("AnimationState", (int)AnimationState.Attacked);
 			break;
 		case AnimationState.Dead:
-			GetComponent<Animator> ().SetInteger ("AnimationState", 6);
+			GetComponent<Animator> ().SetInteger ("AnimationState", (int)AnimationState.Dead);
 			break;
 		default:
 			break;
