@@ -103,7 +103,7 @@ public class DrawLine : MonoBehaviour
                 pointList.Add(mousePosition);
                 line.SetVertexCount(pointList.Count);
                 line.SetPosition(pointList.Count - 1, new Vector3(pointList[pointList.Count - 1].x, pointList[pointList.Count - 1].y, -1));
-                GameObject instdrawingPoint = Instantiate(pointObject, new Vector3((pointStartpos + pointEndpos).x / 2.0f, (pointStartpos + pointEndpos).y / 2.0f, 0), Quaternion.identity) as GameObject;
+                GameObject instdrawingPoint = Instantiate(pointObject, new Vector3((pointStartpos + pointEndpos).x / 2.0f, (pointStartpos + pointEndpos).y / 2.0f, 0), Quaternion.identity);
                 instdrawingPoint.transform.parent = GameObject.Find(lineIndex.ToString()).transform;
                 instdrawingPoint.transform.name = "Point " + pointList.Count.ToString();
                 instdrawingPoint.AddComponent<PointManager>();

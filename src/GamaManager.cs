@@ -13,7 +13,7 @@ public class GamaManager : MonoBehaviour
     void Start()
     {
         nowStage = PlayerPrefs.GetInt("NowStage");
-        GameObject stage = Instantiate(stages[nowStage], Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject stage = Instantiate(stages[nowStage], Vector3.zero, Quaternion.identity);
         stage.name = stage.name.Replace("(Clone)", null);
     }
 

@@ -48,7 +48,7 @@ public class BossFist : MonoBehaviour
     {
         for (int i = 0; i < particles.Length; i++)
         {
-            GameObject particle = Instantiate(particles[i], new Vector3(transform.position.x, transform.position.y + 1f, transform.position.z), particles[i].transform.localRotation) as GameObject;
+            GameObject particle = Instantiate(particles[i], new Vector3(transform.position.x, transform.position.y + 1f, transform.position.z), particles[i].transform.localRotation);
             particle.GetComponent<ParticleSystem>().startSize = 0.5f + size * 0.25f;
             ParticleSystem.ShapeModule shape = particle.GetComponent<ParticleSystem>().shape;
             shape.shapeType = ParticleSystemShapeType.Cone;

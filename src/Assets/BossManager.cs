@@ -246,7 +246,7 @@ public class BossManager : MonoBehaviour
         {
             shootPosition = new Vector3(transform.position.x + GetComponent<BoxCollider2D>().size.x * 1.5f * 0.75f * transform.localScale.x, transform.position.y + GetComponent<BoxCollider2D>().size.y * 0.75f * transform.localScale.y, transform.position.z);
         }
-        GameObject shootRock = Instantiate(rock, shootPosition, Quaternion.identity) as GameObject;
+        GameObject shootRock = Instantiate(rock, shootPosition, Quaternion.identity);
         shootRock.transform.parent = transform.parent;
         shootRock.GetComponent<Rigidbody2D>().AddForce((new Vector3(player.transform.position.x, ((player.transform.position.y + player.GetComponent<BoxCollider2D>().size.y * player.transform.localScale.y / 2) + (player.GetComponent<BoxCollider2D>().offset.y * player.transform.localScale.y / 2)), player.transform.position.z) - shootRock.transform.position).normalized * 50.0f * nowScale.x, ForceMode2D.Impulse);
         shootRock.transform.localScale = new Vector3(nowScale.x * 0.5f, nowScale.y * 0.5f, transform.localScale.z);
@@ -286,7 +286,7 @@ public class BossManager : MonoBehaviour
     private void Fist()
     {
         fistLockOn = new Vector3(player.transform.position.x, -2.3f, 0f);
-        GameObject shootFist = Instantiate(fist, fistLockOn, Quaternion.identity) as GameObject;
+        GameObject shootFist = Instantiate(fist, fistLockOn, Quaternion.identity);
         shootFist.transform.parent = transform.parent;
         Destroy(shootFist, shootFist.GetComponent<BossFist>().delay + 1);
         fistCount++;

@@ -58,7 +58,7 @@ public class BossRock : MonoBehaviour
     {
         for (int i = 0; i < particles.Length; i++)
         {
-            GameObject particle = Instantiate(particles[i], transform.position, particles[i].transform.localRotation) as GameObject;
+            GameObject particle = Instantiate(particles[i], transform.position, particles[i].transform.localRotation);
             particle.GetComponent<ParticleSystem>().startSize = 0.5f + size * 0.25f;
             Destroy(particle, 2f);
         }

@@ -21,7 +21,7 @@ public class Drop : MonoBehaviour
 				}
 			}
 			if (!reused) {
-				GameObject go = Instantiate (obstacle, transform.position, Quaternion.identity) as GameObject;
+				GameObject go = Instantiate (obstacle, transform.position, Quaternion.identity);
 				go.transform.parent = transform;
 				go.transform.name = go.transform.name.Replace ("(Clone)", "");
 			}

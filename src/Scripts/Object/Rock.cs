@@ -22,7 +22,7 @@ public class Rock : MonoBehaviour
 				Destroy (coll.transform.gameObject);
 				Destroy (transform.gameObject);
 				for (int i = 0; i < particles.Length; i++) {
-					GameObject particle = Instantiate (particles [i], transform.position, particles [i].transform.localRotation) as GameObject;
+					GameObject particle = Instantiate (particles [i], transform.position, particles [i].transform.localRotation);
 					Destroy (particle, 2f);
 				}
 			} else {

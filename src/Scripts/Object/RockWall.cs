@@ -16,7 +16,7 @@ public class RockWall : MonoBehaviour
 	{
 		Destroy (transform.gameObject);
 		for (int i = 0; i < particles.Length; i++) {
-			GameObject particle = Instantiate (particles [i], transform.position, particles [i].transform.localRotation) as GameObject;
+			GameObject particle = Instantiate (particles [i], transform.position, particles [i].transform.localRotation);
 			particle.transform.localScale = transform.localScale;
 			Destroy (particle, 2f);
 		}

@@ -52,7 +52,7 @@ public class Clear_Restart : MonoBehaviour
 		}
 
 		GameObject parent = GameObject.Find ("Clear").transform.parent.gameObject;
-		GameObject go = Instantiate (parent, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate (parent, Vector3.zero, Quaternion.identity);
 		go.transform.name = go.transform.name.Replace ("(Clone)", "");
 		Destroy (parent);
 		Camera.main.GetComponent<GamaManager> ().stopped = false;

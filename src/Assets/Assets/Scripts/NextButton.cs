@@ -56,7 +56,7 @@ public class NextButton : MonoBehaviour {
 
 		//オブジェクトを消して作成
 		GameObject currentStage = GameObject.Find ("Clear").transform.parent.gameObject;
-		GameObject stage = Instantiate (currentStage.GetComponent<StageManager>().nextStage, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject stage = Instantiate (currentStage.GetComponent<StageManager>().nextStage, Vector3.zero, Quaternion.identity);
 		stage.transform.name = stage.transform.name.Replace ("(Clone)", "");
 		Destroy (currentStage);
 

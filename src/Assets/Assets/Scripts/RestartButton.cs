@@ -62,7 +62,7 @@ public class RestartButton : MonoBehaviour {
 			Camera.main.GetComponent<GamaManager> ().PlayNormalBGM();
 		}
 
-		GameObject stage = Instantiate (stagePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject stage = Instantiate (stagePrefab, Vector3.zero, Quaternion.identity);
 		stage.transform.name = stage.transform.name.Replace ("(Clone)", "");
 		Camera.main.GetComponent<GamaManager> ().stopped = false;
 

@@ -27,7 +27,7 @@ public class TutorialFairy : MonoBehaviour {
 			fairyDummy = Instantiate(Fairy, 
 				new Vector3(0, 0, 10), 
 				Quaternion.identity, 
-				Camera.main.transform) as GameObject;
+				Camera.main.transform);
 			fairyDummy.transform.position = new Vector3(Camera.main.transform.position.x,Camera.main.transform.position.y, 10);
 
 			appeared = true;
